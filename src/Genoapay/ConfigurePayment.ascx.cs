@@ -93,11 +93,9 @@ namespace EPiServer.Business.Commerce.Payment.Genoapay.CommerceManager.Apps.Orde
             Guid paymentMethodId)
         {
             var parameter = GetParameterByName(parameterName);
-            var transactionType = parameterControl.SelectedValue;
-
             if (parameter != null)
             {
-                parameter.Value = transactionType;
+                parameter.Value = parameterControl.SelectedValue;
             }
             else
             {
@@ -105,7 +103,7 @@ namespace EPiServer.Business.Commerce.Payment.Genoapay.CommerceManager.Apps.Orde
                 var param = _paymentMethodDto.PaymentMethodParameter.NewPaymentMethodParameterRow();
                 param.PaymentMethodId = paymentMethodId;
                 param.Parameter = parameterName;
-                param.Value = transactionType;
+                param.Value = parameterControl.SelectedValue;
                 _paymentMethodDto.PaymentMethodParameter.Rows.Add(param);
             }
         }
